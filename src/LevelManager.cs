@@ -17,6 +17,7 @@ public class LevelManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        Time.timeScale = 1; //a level always starts playing, also after leaving a paused one
         pauseScreen.SetActive(false);
 
     }
