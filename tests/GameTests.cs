@@ -202,10 +202,11 @@ public class GameTests
     [Fact]
     public void EscapePausesAndResumesAndTheTimerStopsWhilePaused()
     {
-        var output = NewGame("send BeginGame\nwait 1.22\nkey escape\nshow PauseScreen\nshow Timer\nwait 2\nshow Timer\nkey escape\nshow PauseScreen\n" +
+        var output = NewGame("send BeginGame\nwait 1.22\nkey escape\nshow PauseScreen\nshow Timer\nshow Cloud\nwait 2\nshow Timer\nshow Cloud\nkey escape\nshow PauseScreen\n" +
             "key escape\nsend Unpause\nwait 1\nshow Timer");
         Assert.Equal(new[] { "[scene] MainMenu", "[audio] PlayOneShot buttonPress 1.00", "[scene] Level", "pause", "PauseScreen (0.00, 0.00, 0.00)",
-            "Timer (8.00, 9.00, 0.00) text \"1.22\"", "Timer (8.00, 9.00, 0.00) text \"1.22\"", "play", "pause", "play",
+            "Timer (8.00, 9.00, 0.00) text \"1.22\"", "Cloud (4.00, 10.24, 0.00)", "Timer (8.00, 9.00, 0.00) text \"1.22\"", "Cloud (4.00, 10.24, 0.00)",
+            "play", "pause", "play",
             "[audio] PlayOneShot buttonPress 1.00", "Timer (8.00, 9.00, 0.00) text \"2.26\"" }, Lines(output));
     }
 
@@ -246,18 +247,18 @@ public class GameTests
         NewGame("send BeginGame");
         HouseOff();
         var bar = Shown(Play("show BuildBar"), "BuildBar").Single().y;
-        var before = Bob();
+        var before = BobSpeed();
         Play("wait 240");
-        Assert.InRange(before, 0.1f, 0.36f);
-        Assert.InRange(Bob(), 0.49f, 0.51f);
+        Assert.InRange(before, 0.01f, 0.03f);
+        Assert.InRange(BobSpeed(), 0.05f, 0.08f);
         Assert.True(Shown(Play("show BuildBar"), "BuildBar").Single().y < bar - 1);
     }
 
-    // How far the cloud bobs within one second.
-    static float Bob()
+    // The cloud's largest move in two frames, within one second.
+    static float BobSpeed()
     {
-        var ys = Shown(Play(string.Concat(Enumerable.Repeat("wait 0.05\nshow Cloud\n", 21))), "Cloud").Select(c => c.y).ToList();
-        return ys.Max() - ys.Min();
+        var ys = Shown(Play(string.Concat(Enumerable.Repeat("wait 0.04\nshow Cloud\n", 26))), "Cloud").Select(c => c.y).ToList();
+        return ys.Zip(ys.Skip(1), (a, b) => System.Math.Abs(b - a)).Max();
     }
 
     [Fact]
