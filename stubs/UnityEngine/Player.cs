@@ -114,13 +114,13 @@ namespace UnityEngine
         // One frame: Start, then the mouse and a sent call, Update, collisions, the frame's Destroys, then a scene load.
         static void Frame(bool click, string[] call = null)
         {
-            var components = Components();
+            var active = Objects().Where(o => o.activeInHierarchy).ToList();
+            var components = active.SelectMany(o => o.components).ToList();
             foreach (var component in components.Where(c => !c.started).ToList())
             {
                 component.started = true;
                 Call(component, "Start");
             }
-            var active = Objects().Where(o => o.activeInHierarchy).ToList();
             var under = active.FirstOrDefault(o => o.GetComponent<BoxCollider2D>() is BoxCollider2D box && Overlap(o.transform.position, box.size, pointer, new Vector2(0, 0)));
             if (under != hovered)
             {
