@@ -20,7 +20,7 @@ public class EnemyManager : MonoBehaviour
 
     [SerializeField] private float timeUntilNextSpawn;
 
-    private float tempValue; //uses a float timer to determine the spawning. Starts at the initial base value, changes with time
+    private float spawnTimer; //uses a float timer to determine the spawning. Starts at the initial base value, changes with time
 
     [SerializeField]  private float timerScaling;
 
@@ -34,7 +34,7 @@ public class EnemyManager : MonoBehaviour
     void Start()
     {
 
-        tempValue = timeUntilNextSpawn;
+        spawnTimer = timeUntilNextSpawn;
     }
 
     // Update is called once per frame
@@ -50,7 +50,7 @@ public class EnemyManager : MonoBehaviour
     {
         time += Time.deltaTime;
 
-        tempValue -= Time.deltaTime;
+        spawnTimer -= Time.deltaTime;
 
 
         timeUntilNextSpawn = (1.0f / (time + 140.0f)) * 1400.0f;
@@ -65,10 +65,10 @@ public class EnemyManager : MonoBehaviour
     {
 
 
-        if (tempValue <= 0)
+        if (spawnTimer <= 0)
         {
 
-            tempValue += timeUntilNextSpawn;
+            spawnTimer += timeUntilNextSpawn;
 
             if (time <= timeUntilAcidite2)
             {
