@@ -65,9 +65,9 @@ public class Tile : MonoBehaviour
         soapAmount = resourceManager.GetComponent<ResourceManager>().soap;
     }
 
-    public void TileColor(bool tileColor)
+    public void TileColor(bool isOffset)
     {
-        if(tileColor == true)
+        if(isOffset == true)
         {
             spriteRenderer.color = colorOne;
         }
