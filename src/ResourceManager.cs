@@ -18,8 +18,7 @@ public class ResourceManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        var text = $"Scrap: {scrap}\nWater: {water}\nSoap: {soap}";
-        resourceText.text = text;
+        resourceText.text = $"Scrap: {scrap}\nWater: {water}\nSoap: {soap}";
     }
 
 
